@@ -1,5 +1,4 @@
 using MQTTnet;
-using MQTTnet.Client;
 using System.Net.NetworkInformation;
 using System.Text;
 
@@ -51,7 +50,7 @@ namespace MarkersDashboard
                 return;
             }
            
-            var mqttFactory = new MQTTnet.MqttFactory();
+            var mqttFactory = new MQTTnet.MqttClientFactory();
             var mqttClient = mqttFactory.CreateMqttClient();
 
             // The project file values replace the defaults above, so the broker endpoint always
@@ -81,7 +80,7 @@ namespace MarkersDashboard
             mqttClient.ApplicationMessageReceivedAsync += async e =>
             {
                 // Convert the payload to a C# string
-                var payload = Encoding.UTF8.GetString(e.ApplicationMessage.PayloadSegment);
+                var payload = Encoding.UTF8.GetString(e.ApplicationMessage.Payload);
 
                 // Process the received message for all cameras
                 await ProcessPayloadAsync(payload);
