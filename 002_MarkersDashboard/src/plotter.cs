@@ -366,9 +366,10 @@ namespace MarkersDashboard
 
                     for (int col = firstPaintedColumnIndex; col <= lastPaintedColumnIndex; col++)
                     {
-                        DataGridViewCell cell = new DataGridViewTextBoxCell();
+                        // The cell that CreateCells made is coloured in place: Mono's cell
+                        // collection inserts on an indexed set instead of replacing.
+                        DataGridViewCell cell = gridRow.Cells[col];
                         cell.Style.BackColor = dataEvent.m_Color;
-                        gridRow.Cells[col] = cell;
                     }
                 } // for each event msg
 
