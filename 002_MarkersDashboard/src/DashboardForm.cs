@@ -64,9 +64,7 @@ namespace MarkersDashboard
             m_data.Load(m_configParser);
             m_plotter.Init();
             m_plotter.Pan(PlotPanFactor.end);
-            m_plotter.SetupColumns();
-            m_plotter.PlotData();
-            UpdatePanButtons();
+            Replot();
 
             if (m_configParser.m_DashAutoRefresh)
             {
@@ -86,9 +84,7 @@ namespace MarkersDashboard
             {
                 m_plotter.Pan(PlotPanFactor.end);
             }
-            m_plotter.SetupColumns();
-            m_plotter.PlotData();
-            UpdatePanButtons();
+            Replot();
         }
 
 
@@ -96,50 +92,47 @@ namespace MarkersDashboard
         // Row heights and header fonts follow the size of the grid
         private void DashboardForm_Resize(object sender, EventArgs e)
         {
-            m_plotter.SetupColumns();
-            m_plotter.PlotData();
+            Replot();
         }
 
 
         //--------------------------
         private void button_start_Click(object sender, EventArgs e)
         {
-            PanTo(PlotPanFactor.start);
+            m_plotter.Pan(PlotPanFactor.start);
+            Replot();
         }
 
 
         private void button_left_Click(object sender, EventArgs e)
         {
-            PanTo(PlotPanFactor.left);
+            m_plotter.Pan(PlotPanFactor.left);
+            Replot();
         }
 
 
         private void button_right_Click(object sender, EventArgs e)
         {
-            PanTo(PlotPanFactor.right);
+            m_plotter.Pan(PlotPanFactor.right);
+            Replot();
         }
 
 
         private void button_end_Click(object sender, EventArgs e)
         {
-            PanTo(PlotPanFactor.end);
+            m_plotter.Pan(PlotPanFactor.end);
+            Replot();
         }
 
 
         //--------------------------
-        void PanTo(PlotPanFactor i_factor)
+        // Builds the columns of the current window and paints them; panning only means something
+        // while not all messages fit in the grid.
+        void Replot()
         {
-            m_plotter.Pan(i_factor);
             m_plotter.SetupColumns();
             m_plotter.PlotData();
-            UpdatePanButtons();
-        }
 
-
-        //--------------------------
-        // Panning only means something while not all messages fit in the grid
-        void UpdatePanButtons()
-        {
             bool l_zoomed = m_plotter.IsZoomed();
             button_start.Enabled = l_zoomed && !m_plotter.IsAtStart();
             button_left.Enabled = l_zoomed && !m_plotter.IsAtStart();
