@@ -1,4 +1,6 @@
 using System.Collections;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text.Json;
 using MarkersDashboard;
@@ -80,6 +82,45 @@ namespace MarkersMqttListener.Tests
             finally
             {
                 File.Delete(l_saved);
+                File.Delete(l_bad);
+            }
+        }
+
+        //--------------------------
+        [Fact]
+        public void MainEndsWhenBrokerIsDownOrProjectIsBad()
+        {
+            // A port that was free a moment ago stands for a broker that is not running.
+            TcpListener l_free = new TcpListener(IPAddress.Loopback, 0);
+            l_free.Start();
+            int l_port = ((IPEndPoint)l_free.LocalEndpoint).Port;
+            l_free.Stop();
+
+            MethodInfo l_main = typeof(ConfigParser).Assembly.EntryPoint!;
+            string[] l_lines = File.ReadAllLines("project.am1");
+            string l_down = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".am1");
+            string l_bad = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".am1");
+            TextWriter l_oldOut = Console.Out;
+            try
+            {
+                File.WriteAllLines(l_down, l_lines.Select(l_line => l_line.StartsWith("mqtt_port=") ? "mqtt_port=" + l_port : l_line));
+                File.WriteAllLines(l_bad, l_lines.Where(l_line => l_line != "[END_MARKERS]"));
+
+                StringWriter l_downOut = new StringWriter();
+                Console.SetOut(l_downOut);
+                l_main.Invoke(null, new object[] { new[] { l_down } });
+                Assert.Contains("Could not connect to MQTT broker at 127.0.0.1", l_downOut.ToString());
+
+                StringWriter l_badOut = new StringWriter();
+                Console.SetOut(l_badOut);
+                l_main.Invoke(null, new object[] { new[] { l_bad } });
+                Assert.Contains("Error parsing project file.", l_badOut.ToString());
+                Assert.DoesNotContain("Connected to MQTT broker.", l_badOut.ToString());
+            }
+            finally
+            {
+                Console.SetOut(l_oldOut);
+                File.Delete(l_down);
                 File.Delete(l_bad);
             }
         }
