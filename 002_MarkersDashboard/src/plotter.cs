@@ -81,7 +81,8 @@ namespace MarkersDashboard
             int maxColNameWidth = 0;
             string columnWidestName = "";
 
-            Graphics g = grid.CreateGraphics();
+            // Released when the method returns, early or not.
+            using Graphics g = grid.CreateGraphics();
 
             Font font = new Font("Arial", mcp.m_TextFontSize);
 
@@ -89,6 +90,7 @@ namespace MarkersDashboard
 
             if (mdtc.m_filteredMqttJsonList.Count == 0)
             {
+                font.Dispose();
                 return;
             }
 
@@ -149,11 +151,16 @@ namespace MarkersDashboard
                 if (fs == 3)
                     break;
                 
+                font.Dispose();
                 font = new Font("Arial", --fs);
                 maxColNameWidth = (int) g.MeasureString(columnWidestName, font).Width;
             }
 
+            // The header font that this one replaces was made here or in SetupDataGridView, and
+            // nothing else holds it.
+            Font oldHeaderFont = grid.ColumnHeadersDefaultCellStyle.Font;
             grid.ColumnHeadersDefaultCellStyle.Font = font;
+            oldHeaderFont.Dispose();
             Label label = panel.Controls["label_count"] as Label;
             string s;
             // Shows the window range with 1-based numbers. For example, window 0..4 of 12 messages
