@@ -564,7 +564,8 @@ namespace MarkersDashboard
             // Read the key=value pairs of the markers section
             foreach (string l_line in l_markersList)
             {
-                string[] l_parsedLine = l_line.Split('=');
+                // Only the first '=' separates the key, so a password or path may contain '='.
+                string[] l_parsedLine = l_line.Split(new[] { '=' }, 2);
                 if (l_parsedLine.Length == 2)  // Verify that there are exactly 2 items
                 {
                     if (l_parsedLine[0] == "mqtt_broker")

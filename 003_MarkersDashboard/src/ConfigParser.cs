@@ -542,7 +542,8 @@ namespace MarkersDashboard
             // Read the key=value settings            
             foreach (var section in markerList)
             {
-                string[] section_text = ((string)section).Split('=');
+                // Only the first '=' separates the key, so a password or path may contain '='.
+                string[] section_text = ((string)section).Split(new[] { '=' }, 2);
 
                 if (section_text.Length == 2)
                 {

@@ -90,7 +90,12 @@ namespace MarkersDashboard
             // unreachable host, ends the program without subscribing.
             try
             {
-                await mqttClient.ConnectAsync(options);
+                var connectResult = await mqttClient.ConnectAsync(options);
+                // A broker that refuses the login answers with a result code, not an exception.
+                if (connectResult.ResultCode != MqttClientConnectResultCode.Success)
+                {
+                    throw new Exception(connectResult.ResultCode.ToString());
+                }
             }
             catch
             {
@@ -168,7 +173,7 @@ namespace MarkersDashboard
                 using (var fileStream = new FileStream(g_MqttDataFile, FileMode.Open, FileAccess.ReadWrite))
                 {
                     // Scan backwards from the end of the file
-                    for (int i = 1; i < fileInfo.Length; i++)
+                    for (int i = 1; i <= fileInfo.Length; i++)
                     {
                         // After the one-byte read, the stream position sits just past the byte
                         // that was found, so the next write lands immediately after it.
@@ -184,14 +189,14 @@ namespace MarkersDashboard
                         if (lastThreeBytes[0] == '[')
                         {
                             // Write a line break after the opening bracket
-                            fileStream.Write(esc_line, 0, 1);
+                            fileStream.Write(esc_line, 0, esc_line.Length);
                             // If neither character is found, nothing is written here and the
                             // payload is written at the position of the last byte read.
                             break;
                         }else if(lastThreeBytes[0] == '}')
                         {
                             // Write the delimiter after the last entry
-                            fileStream.Write(delimiter, 0, 2);
+                            fileStream.Write(delimiter, 0, delimiter.Length);
                             break;
                         }
                     }

@@ -37,6 +37,12 @@ namespace MarkersMqttListener.Tests
                 using JsonDocument l_doc = JsonDocument.Parse(File.ReadAllText(l_dataFile));
                 Assert.Equal(new[] { 1L, 2L, 3L },
                     l_doc.RootElement.EnumerateArray().Select(l_e => l_e.GetProperty("timestamp").GetInt64()));
+
+                // An empty array whose '[' is the file's first byte takes the payload inside it.
+                File.WriteAllText(l_dataFile, "[]");
+                await (Task)l_process.Invoke(null, new object[] { l_payloads[0] })!;
+                using JsonDocument l_single = JsonDocument.Parse(File.ReadAllText(l_dataFile));
+                Assert.Equal(1, l_single.RootElement.GetArrayLength());
             }
             finally
             {
@@ -61,6 +67,7 @@ namespace MarkersMqttListener.Tests
             string l_bad = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".am1");
             try
             {
+                l_parser.m_BrokerPassword = "se=cret";
                 File.WriteAllLines(l_saved, l_parser.SerializeProject().Cast<string>());
                 ConfigParser l_reloaded = new ConfigParser();
                 Assert.True(l_reloaded.ParseProject(l_saved));
@@ -110,6 +117,25 @@ namespace MarkersMqttListener.Tests
                 Console.SetOut(l_downOut);
                 l_main.Invoke(null, new object[] { new[] { l_down } });
                 Assert.Contains("Could not connect to MQTT broker at 127.0.0.1", l_downOut.ToString());
+
+                // A broker that refuses the login answers the CONNECT with an MQTT 5 CONNACK whose
+                // reason code 0x86 means a bad user name or password.
+                TcpListener l_refusing = new TcpListener(IPAddress.Loopback, 0);
+                l_refusing.Start();
+                Task l_refuse = Task.Run(async () =>
+                {
+                    using TcpClient l_client = await l_refusing.AcceptTcpClientAsync();
+                    await l_client.GetStream().ReadAsync(new byte[256]);
+                    await l_client.GetStream().WriteAsync(new byte[] { 0x20, 0x03, 0x00, 0x86, 0x00 });
+                });
+                File.WriteAllLines(l_down, l_lines.Select(l_line => l_line.StartsWith("mqtt_port=") ? "mqtt_port=" + ((IPEndPoint)l_refusing.LocalEndpoint).Port : l_line));
+                StringWriter l_refusedOut = new StringWriter();
+                Console.SetOut(l_refusedOut);
+                l_main.Invoke(null, new object[] { new[] { l_down } });
+                l_refuse.Wait();
+                l_refusing.Stop();
+                Assert.Contains("Could not connect to MQTT broker at 127.0.0.1", l_refusedOut.ToString());
+                Assert.DoesNotContain("Connected to MQTT broker.", l_refusedOut.ToString());
 
                 StringWriter l_badOut = new StringWriter();
                 Console.SetOut(l_badOut);
