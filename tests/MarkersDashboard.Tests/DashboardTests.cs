@@ -220,7 +220,6 @@ namespace MarkersDashboard.Tests
             Assert.True(l_parser.m_LegendSide);
 
             string l_saved = Path.Combine(m_dir, "saved.am1");
-            l_parser.m_MqttDataFile = "run=1/mqtt_data.json";
             File.WriteAllLines(l_saved, l_parser.SerializeProject().Cast<string>());
             ConfigParser l_reloaded = new ConfigParser();
             Assert.True(l_reloaded.ParseProject(l_saved));

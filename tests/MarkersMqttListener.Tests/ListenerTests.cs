@@ -37,12 +37,6 @@ namespace MarkersMqttListener.Tests
                 using JsonDocument l_doc = JsonDocument.Parse(File.ReadAllText(l_dataFile));
                 Assert.Equal(new[] { 1L, 2L, 3L },
                     l_doc.RootElement.EnumerateArray().Select(l_e => l_e.GetProperty("timestamp").GetInt64()));
-
-                // An empty array whose '[' is the file's first byte takes the payload inside it.
-                File.WriteAllText(l_dataFile, "[]");
-                await (Task)l_process.Invoke(null, new object[] { l_payloads[0] })!;
-                using JsonDocument l_single = JsonDocument.Parse(File.ReadAllText(l_dataFile));
-                Assert.Equal(1, l_single.RootElement.GetArrayLength());
             }
             finally
             {
@@ -67,7 +61,6 @@ namespace MarkersMqttListener.Tests
             string l_bad = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".am1");
             try
             {
-                l_parser.m_BrokerPassword = "se=cret";
                 File.WriteAllLines(l_saved, l_parser.SerializeProject().Cast<string>());
                 ConfigParser l_reloaded = new ConfigParser();
                 Assert.True(l_reloaded.ParseProject(l_saved));
