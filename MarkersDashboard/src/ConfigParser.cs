@@ -226,7 +226,7 @@ namespace MarkersDashboard
                 {
                     // Only the exact text "1" means collect. "0", "true" or anything else reads as
                     // false.
-                    bool l_collect = (l_parsedLine[3] == "1") ? true : false;
+                    bool l_collect = l_parsedLine[3] == "1";
                     Camera l_cam = new Camera(l_parsedLine[0], l_parsedLine[1], l_parsedLine[2], l_collect, l_parsedLine[4], l_parsedLine[5]);
                     m_SavedCameraList.Add(l_cam);
                 }
@@ -249,7 +249,7 @@ namespace MarkersDashboard
             int l_index = 0;
             int l_startIndex = -1;
             int l_endIndex = -1;
-            ArrayList l_camerasList;
+            ArrayList l_dataEventsList;
 
             // Find the beginning and the end
             foreach (string l_line in lines)
@@ -270,15 +270,15 @@ namespace MarkersDashboard
             }
 
             // Crop the lines that are within the list
-            l_camerasList = new ArrayList();
+            l_dataEventsList = new ArrayList();
             for (int j = l_startIndex + 1; j < l_endIndex; j++)
             {
-                l_camerasList.Add(lines[j]);
+                l_dataEventsList.Add(lines[j]);
             }
 
             // Organize the lines into a list of DataEvent Types
             m_SavedDataEventsList = new ArrayList();
-            foreach (string l_line in l_camerasList)
+            foreach (string l_line in l_dataEventsList)
             {
                 // '|' separates the fields here, so the text fields may hold commas but not '|'.
                 // The color field is then split again on commas.
@@ -298,10 +298,9 @@ namespace MarkersDashboard
                     int l_R = int.Parse(l_itemRGB[0]);
                     int l_G = int.Parse(l_itemRGB[1]);
                     int l_B = int.Parse (l_itemRGB[2]);
-                    System.Drawing.Color l_color = new System.Drawing.Color();
                     // The three-argument FromArgb always sets alpha to 255. Example: "255,0,0"
                     // gives opaque red.
-                    l_color =  System.Drawing.Color.FromArgb(l_R, l_G, l_B);
+                    System.Drawing.Color l_color = System.Drawing.Color.FromArgb(l_R, l_G, l_B);
 
                     DataEvent l_dataEvent = new DataEvent(l_EventName, l_Camera, l_Area, l_Logic, l_Payload, l_color);
                     m_SavedDataEventsList.Add(l_dataEvent);
@@ -650,86 +649,86 @@ namespace MarkersDashboard
         {
             // Each serializer wraps its lines in the same BEGIN/END markers that the matching
             // parser searches for. A marker renamed on one side must be renamed on the other.
-            ArrayList l_serizialization = new ArrayList { "[BEGIN_GENERAL]", "schema=" + m_Schema, "[END_GENERAL]" };
-            return l_serizialization;
+            ArrayList l_serialization = new ArrayList { "[BEGIN_GENERAL]", "schema=" + m_Schema, "[END_GENERAL]" };
+            return l_serialization;
         }
 
 
         private ArrayList SerializeDashboardElements()
         {
-            ArrayList l_serizialization = new ArrayList();
+            ArrayList l_serialization = new ArrayList();
 
-            l_serizialization.Add("[BEGIN_DASHBOARD_ELEMENTS]");
+            l_serialization.Add("[BEGIN_DASHBOARD_ELEMENTS]");
 
             // auto refresh
-            l_serizialization.Add("is_auto_refresh=" + m_DashAutoRefresh.ToString());
+            l_serialization.Add("is_auto_refresh=" + m_DashAutoRefresh.ToString());
 
             // auto refresh rate
-            l_serizialization.Add("auto_refresh_rate=" + m_DashRefreshRate.ToString());
+            l_serialization.Add("auto_refresh_rate=" + m_DashRefreshRate.ToString());
 
             // Hide empty payload
-            l_serizialization.Add("hide_empty_payload=" + m_HideEmptyPayload.ToString());
+            l_serialization.Add("hide_empty_payload=" + m_HideEmptyPayload.ToString());
 
             // Title
-            l_serizialization.Add("title=" + m_Title);
+            l_serialization.Add("title=" + m_Title);
 
             // Title font size
-            l_serizialization.Add("title_font_size=" + m_TitleFontSize.ToString());
+            l_serialization.Add("title_font_size=" + m_TitleFontSize.ToString());
 
             // Text font size
-            l_serizialization.Add("text_font_size=" + m_TextFontSize.ToString());
+            l_serialization.Add("text_font_size=" + m_TextFontSize.ToString());
 
             // Text Color
             string l_color = m_TextColor.R.ToString() + "," + m_TextColor.G.ToString() + "," + m_TextColor.B.ToString();
             // Only R, G and B are written, so any alpha is lost and the value is read back as
             // opaque.
-            l_serizialization.Add("text_color=" + l_color);
+            l_serialization.Add("text_color=" + l_color);
 
             // Background Color
             l_color = m_BackgroundColor.R.ToString() + "," + m_BackgroundColor.G.ToString() + "," + m_BackgroundColor.B.ToString();
-            l_serizialization.Add("background_color=" + l_color);
+            l_serialization.Add("background_color=" + l_color);
 
             // PlotBackground Color
             l_color = m_PlotBackgroundColor.R.ToString() + "," + m_PlotBackgroundColor.G.ToString() + "," + m_PlotBackgroundColor.B.ToString();
-            l_serizialization.Add("plot_background_color=" + l_color);
+            l_serialization.Add("plot_background_color=" + l_color);
 
             // TimelineBackground Color
             l_color = m_TimelineBackgroundColor.R.ToString() + "," + m_TimelineBackgroundColor.G.ToString() + "," + m_TimelineBackgroundColor.B.ToString();
-            l_serizialization.Add("timeline_background_color=" + l_color);
+            l_serialization.Add("timeline_background_color=" + l_color);
 
             // Title Color
             l_color = m_TitleColor.R.ToString() + "," + m_TitleColor.G.ToString() + "," + m_TitleColor.B.ToString();
-            l_serizialization.Add("title_color=" + l_color);
+            l_serialization.Add("title_color=" + l_color);
 
             // Show Date
-            l_serizialization.Add("ch_date=" + m_ChDate.ToString());
+            l_serialization.Add("ch_date=" + m_ChDate.ToString());
 
             // Show Time
-            l_serizialization.Add("ch_time=" + m_ChTime.ToString());
+            l_serialization.Add("ch_time=" + m_ChTime.ToString());
 
             // Show Secs
-            l_serizialization.Add("ch_secs=" + m_ChSecs.ToString());
+            l_serialization.Add("ch_secs=" + m_ChSecs.ToString());
 
             // Num max cols
-            l_serizialization.Add("num_max_cols=" + m_NumMaxCols.ToString());
+            l_serialization.Add("num_max_cols=" + m_NumMaxCols.ToString());
 
             // Timeframe
-            l_serizialization.Add("timeframe=" + m_Timeframe);
+            l_serialization.Add("timeframe=" + m_Timeframe);
 
             // Legend on the side
-            l_serizialization.Add("legend_side=" + m_LegendSide.ToString());
+            l_serialization.Add("legend_side=" + m_LegendSide.ToString());
 
             // Legend down
-            l_serizialization.Add("legend_down=" + m_LegendDown.ToString());
+            l_serialization.Add("legend_down=" + m_LegendDown.ToString());
 
             // Show Plot
-            l_serizialization.Add("show_plot=" + m_ShowPlot.ToString());
+            l_serialization.Add("show_plot=" + m_ShowPlot.ToString());
 
             // Show Timeline
-            l_serizialization.Add("show_timeline=" + m_ShowTimeline.ToString());
+            l_serialization.Add("show_timeline=" + m_ShowTimeline.ToString());
 
-            l_serizialization.Add("[END_DASHBOARD_ELEMENTS]");
-            return l_serizialization;
+            l_serialization.Add("[END_DASHBOARD_ELEMENTS]");
+            return l_serialization;
         }
 
 
@@ -737,10 +736,10 @@ namespace MarkersDashboard
         {
             // The login name and password are written as plain text lines. Values must not contain
             // '=', or the parser skips them on the next load.
-            ArrayList l_serizialization = new ArrayList { "[BEGIN_MARKERS]",
+            ArrayList l_serialization = new ArrayList { "[BEGIN_MARKERS]",
                 "mqtt_broker=" + m_BrokerIP, "mqtt_port=" + m_BrokerPort.ToString(),"mqtt_data_folder=" + m_MqttDataFile,
                 "mqtt_broker_uid=" + m_BrokerUsername, "mqtt_broker_pwd=" + m_BrokerPassword, "[END_MARKERS]" };
-            return l_serizialization;
+            return l_serialization;
         }
 
 
@@ -759,8 +758,8 @@ namespace MarkersDashboard
                 string l_collect = (l_cam.collect) ? "1" : "0";
                 // The field order must stay name,ip,serial,collect,uid,pwd to match the indexes
                 // ParseCameraList reads.
-                string l_serial = l_cam.name + "," + l_cam.ip + "," + l_cam.serial + "," + l_collect + "," + l_cam.uid + "," + l_cam.pwd;
-                l_cameraSerialization.Add(l_serial);
+                string l_cameraLine = l_cam.name + "," + l_cam.ip + "," + l_cam.serial + "," + l_collect + "," + l_cam.uid + "," + l_cam.pwd;
+                l_cameraSerialization.Add(l_cameraLine);
             }
 
             // Terminate storing the list
@@ -817,12 +816,10 @@ namespace MarkersDashboard
             if (l_serializedCameraList.Count == 0) return l_serialization;
 
             // DataEvents List
-            ArrayList l_serializedDataEventsList = new ArrayList();
-            l_serializedDataEventsList = SerializeDataEventsList();
+            ArrayList l_serializedDataEventsList = SerializeDataEventsList();
 
             // DashBoard Elements
-            ArrayList l_serializedDashboardList = new ArrayList();
-            l_serializedDashboardList = SerializeDashboardElements();
+            ArrayList l_serializedDashboardList = SerializeDashboardElements();
 
             l_serialization.AddRange(l_generalProject);
             l_serialization.AddRange(l_markerParams);

@@ -189,7 +189,7 @@ namespace MarkersDashboard
                 // line between the markers also has the wrong count and is rejected.
                 if (cameraFields.Length == 6)
                 {
-                    bool isCollect = cameraFields[3] == "1" ? true : false;
+                    bool isCollect = cameraFields[3] == "1";
                     Camera camera = new Camera(
                         cameraFields[0],
                         cameraFields[1],
@@ -238,40 +238,39 @@ namespace MarkersDashboard
                 return false;
             }
 
-            ArrayList dataEvemtsList = new ArrayList();
+            ArrayList dataEventsList = new ArrayList();
             // Collect the lines between the start and end markers
             for (int i = startPos + 1; i < endPos; i++)
             {
-                dataEvemtsList.Add(lines[i]);
+                dataEventsList.Add(lines[i]);
             }
 
 
             // The previous list is replaced, so a failure partway through leaves only the events
             // read before the failing line.
             m_SavedDataEventsList = new ArrayList();
-            foreach (string dataEventLine in dataEvemtsList)
+            foreach (string dataEventLine in dataEventsList)
             {
-                string[] dateEventFields = dataEventLine.Split('|');
-                if (dateEventFields.Length == 6)
+                string[] dataEventFields = dataEventLine.Split('|');
+                if (dataEventFields.Length == 6)
                 {
-                    string eventName = dateEventFields[0];
-                    string cameraName = dateEventFields[1];
-                    string area = dateEventFields[2];
-                    string logic = dateEventFields[3]; 
-                    string payload = dateEventFields[4];
+                    string eventName = dataEventFields[0];
+                    string cameraName = dataEventFields[1];
+                    string area = dataEventFields[2];
+                    string logic = dataEventFields[3]; 
+                    string payload = dataEventFields[4];
 
-                    string [] colorFields = dateEventFields[5].Split(',');
+                    string [] colorFields = dataEventFields[5].Split(',');
 
                     // int.Parse throws on non-numeric text, and fewer than three colour parts
                     // throw an index exception. Neither case returns false.
                     int rValue = int.Parse(colorFields[0]);
                     int gValue = int.Parse(colorFields[1]);
                     int bValue = int.Parse(colorFields[2]);
-                    Color color = new Color();
                     // Values outside 0–255 throw here.
-                    color = Color.FromArgb(rValue, gValue, bValue);
+                    Color color = Color.FromArgb(rValue, gValue, bValue);
 
-                    DataEvent dateEvent = new DataEvent(
+                    DataEvent dataEvent = new DataEvent(
                         eventName,
                         cameraName,
                         area,
@@ -279,7 +278,7 @@ namespace MarkersDashboard
                         payload,
                         color
                         );
-                    m_SavedDataEventsList.Add(dateEvent);
+                    m_SavedDataEventsList.Add(dataEvent);
                 }
                 else
                 {
@@ -325,9 +324,9 @@ namespace MarkersDashboard
                 dashboardElementsList.Add(lines[i]);
             }
 
-            foreach (var DashElement in dashboardElementsList)
+            foreach (string dashElement in dashboardElementsList)
             {
-                string[] dashElementText = ((string)DashElement).Split('=');
+                string[] dashElementText = dashElement.Split('=');
 
                 // A value that itself contains '=' splits into more than two parts, so the whole
                 // line is skipped and the default stays.
@@ -486,15 +485,15 @@ namespace MarkersDashboard
             }
 
             // Read the key=value settings            
-            foreach (var section in generalList)
+            foreach (string generalLine in generalList)
             {
-                string[] section_text = ((string)section).Split('=');
+                string[] generalFields = generalLine.Split('=');
 
-                if (section_text.Length == 2)
+                if (generalFields.Length == 2)
                 {
-                    if(section_text[0] == "schema")
+                    if(generalFields[0] == "schema")
                     {
-                        m_Schema = section_text[1];
+                        m_Schema = generalFields[1];
                     }
 
                 }
@@ -540,35 +539,35 @@ namespace MarkersDashboard
             }
 
             // Read the key=value settings            
-            foreach (var section in markerList)
+            foreach (string markerLine in markerList)
             {
                 // Only the first '=' separates the key, so a password or path may contain '='.
-                string[] section_text = ((string)section).Split(new[] { '=' }, 2);
+                string[] markerFields = markerLine.Split(new[] { '=' }, 2);
 
-                if (section_text.Length == 2)
+                if (markerFields.Length == 2)
                 {
 
-                    if (section_text[0] == "mqtt_broker")
+                    if (markerFields[0] == "mqtt_broker")
                     {
-                        m_BrokerIP = section_text[1];
-                    }else if(section_text[0]== "mqtt_port")
+                        m_BrokerIP = markerFields[1];
+                    }else if(markerFields[0]== "mqtt_port")
                     {
                         // A non-numeric port throws rather than returning false.
-                        m_BrokerPort = int.Parse(section_text[1]);
+                        m_BrokerPort = int.Parse(markerFields[1]);
                     }
-                    else if (section_text[0] == "mqtt_data_folder")
+                    else if (markerFields[0] == "mqtt_data_folder")
                     {
                         // Despite the key name, this value is used directly as the path of the
                         // data file that is appended to.
-                        m_MqttDataFile = section_text[1];
+                        m_MqttDataFile = markerFields[1];
                     }
-                    else if (section_text[0] == "mqtt_broker_uid")
+                    else if (markerFields[0] == "mqtt_broker_uid")
                     {
-                        m_BrokerUsername = section_text[1];
+                        m_BrokerUsername = markerFields[1];
                     }
-                    else if (section_text[0] == "mqtt_broker_pwd")
+                    else if (markerFields[0] == "mqtt_broker_pwd")
                     {
-                        m_BrokerPassword = section_text[1];
+                        m_BrokerPassword = markerFields[1];
                     }
 
                 }
@@ -730,18 +729,18 @@ namespace MarkersDashboard
             lines.Add("[BEGIN_DATA_EVENTS_LIST]");
 
             // Iterate over the data events list and serialize each event
-            foreach (DataEvent evemt in m_SavedDataEventsList)
+            foreach (DataEvent dataEvent in m_SavedDataEventsList)
             {
-                string ColorStr = evemt.m_Color.R.ToString() + "," + evemt.m_Color.G.ToString() + "," + evemt.m_Color.B.ToString();
+                string colorStr = dataEvent.m_Color.R.ToString() + "," + dataEvent.m_Color.G.ToString() + "," + dataEvent.m_Color.B.ToString();
                 
                 // The field order must match the indexes used by ParseDataEventsList. A '|' inside
                 // any value would change the field count when the file is read back.
-                string eventLine = evemt.m_EventName + "|" +
-                    evemt.m_CameraName + "|" +
-                    evemt.m_Area + "|" +
-                    evemt.m_Logic + "|" +
-                    evemt.m_Payload + "|" +
-                    ColorStr;
+                string eventLine = dataEvent.m_EventName + "|" +
+                    dataEvent.m_CameraName + "|" +
+                    dataEvent.m_Area + "|" +
+                    dataEvent.m_Logic + "|" +
+                    dataEvent.m_Payload + "|" +
+                    colorStr;
 
                 lines.Add(eventLine);
             }
@@ -783,18 +782,16 @@ namespace MarkersDashboard
             }
             // If the serialized value is not an empty array list, add it to the list of lines
             // and serialize the rest of the data
-            var dataEventslines = new ArrayList();
-            dataEventslines = SerializeDataEventsList();
+            var dataEventsLines = SerializeDataEventsList();
 
-            var dashBoardlines = new ArrayList();
-            dashBoardlines = SerializeDashboardElements();
+            var dashboardLines = SerializeDashboardElements();
 
             // Add the lines of the serialized data to the list of lines
             lines.AddRange(generalLines);
             lines.AddRange(markersLines);
             lines.AddRange(cameraLines);
-            lines.AddRange(dataEventslines);
-            lines.AddRange(dashBoardlines);
+            lines.AddRange(dataEventsLines);
+            lines.AddRange(dashboardLines);
 
             // Return the list of lines
             return lines;
