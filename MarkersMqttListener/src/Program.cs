@@ -1,5 +1,4 @@
 using MQTTnet;
-using System.Net.NetworkInformation;
 using System.Text;
 
 namespace MarkersDashboard
@@ -46,7 +45,7 @@ namespace MarkersDashboard
             // Parse the project file
             if(!parser.ParseProject(project_file_path))
             {
-                Console.WriteLine("Error parsing project file.", "Error");
+                Console.WriteLine("Error parsing project file.");
                 return;
             }
            
@@ -56,20 +55,20 @@ namespace MarkersDashboard
             // The project file values replace the defaults above, so the broker endpoint always
             // comes from the file once parsing succeeds.
             brokerAddress = parser.m_BrokerIP;
-            brokerPort = (int)parser.m_BrokerPort;
+            brokerPort = parser.m_BrokerPort;
 
 
             g_MqttDataFile = parser.m_MqttDataFile;
 
 
-            string g_BrokerUsername = parser.m_BrokerUsername;
-            string g_BrokerPassword = parser.m_BrokerPassword;
+            string brokerUsername = parser.m_BrokerUsername;
+            string brokerPassword = parser.m_BrokerPassword;
 
             // Set MQTT client options
             var optionsBuilder = new MqttClientOptionsBuilder()
                 .WithClientId("BeltenixMarkersMqttListener")
                 .WithTcpServer(brokerAddress, brokerPort)
-                .WithCredentials(g_BrokerUsername, g_BrokerPassword) // Set username and password
+                .WithCredentials(brokerUsername, brokerPassword) // Set username and password
                 .WithCleanSession();
 
             var options = optionsBuilder.Build();
@@ -181,19 +180,19 @@ namespace MarkersDashboard
 
 
                         // Read one byte
-                        byte[] lastThreeBytes = new byte[1];
-                        fileStream.Read(lastThreeBytes, 0, 1);
+                        byte[] lastByte = new byte[1];
+                        fileStream.Read(lastByte, 0, 1);
 
                         // A '[' found before any '}' means the array has no entries yet, so no
                         // comma is written.
-                        if (lastThreeBytes[0] == '[')
+                        if (lastByte[0] == '[')
                         {
                             // Write a line break after the opening bracket
                             fileStream.Write(esc_line, 0, esc_line.Length);
                             // If neither character is found, nothing is written here and the
                             // payload is written at the position of the last byte read.
                             break;
-                        }else if(lastThreeBytes[0] == '}')
+                        }else if(lastByte[0] == '}')
                         {
                             // Write the delimiter after the last entry
                             fileStream.Write(delimiter, 0, delimiter.Length);
