@@ -2,9 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Data.SqlTypes;
-using System.Security.Cryptography.X509Certificates;
-using System.Text.Json.Nodes;
 
 
 namespace MarkersDashboard
@@ -98,7 +95,7 @@ namespace MarkersDashboard
             // to run before this whenever the list shrinks.
             for (int col = m_firstMsgToPlot; col <= m_lastMsgToPlot; col++)
             { 
-                MqttJson mj = (MqttJson) mdtc.m_filteredMqttJsonList[col]!;
+                MqttJson mj = mdtc.m_filteredMqttJsonList[col];
                 string payload = mj.message.data.payload;
                 string serial = mj.message.source.serial;
                 Camera camera = mcp.GetCameraBySerial(serial);
@@ -225,7 +222,7 @@ namespace MarkersDashboard
             Common mc = m_dashboard.m_common;
 
             int numRows = mcp.m_SavedDataEventsList.Count;
-            bool i_hideEmptyPayload = mcp.m_HideEmptyPayload;
+            bool hideEmptyPayload = mcp.m_HideEmptyPayload;
 
             int actualRowsCount = 0;
 
@@ -244,15 +241,15 @@ namespace MarkersDashboard
 
             // The first pass only counts visible rows so that the grid height can be shared among
             // them before any row is built.
-            if (i_hideEmptyPayload)
+            if (hideEmptyPayload)
             {
                 int actualRows = 0;
 
                 for (int row = 0; row < numRows; row++)
                 {
-                    DataEvent dataEvent = (DataEvent)mcp.m_SavedDataEventsList[row]!;
+                    DataEvent dataEvent = (DataEvent)mcp.m_SavedDataEventsList[row];
                     // if hiding the payload and the payload is empty, do not render this row
-                    if (i_hideEmptyPayload && dataEvent.m_Payload == "empty")
+                    if (hideEmptyPayload && dataEvent.m_Payload == "empty")
                     {
                         continue;
                     }
@@ -280,10 +277,10 @@ namespace MarkersDashboard
 
             for (int row = 0; row < numRows; row++)
             {
-                DataEvent dataEvent = (DataEvent) mcp.m_SavedDataEventsList[row]!;
+                DataEvent dataEvent = (DataEvent) mcp.m_SavedDataEventsList[row];
 
                 // if hiding the payload and the payload is empty, do not render this row
-                if (i_hideEmptyPayload && dataEvent.m_Payload == "empty")
+                if (hideEmptyPayload && dataEvent.m_Payload == "empty")
                 {
                     continue;
                 }
